@@ -21,10 +21,10 @@ public class LevelTests : SceneTest
         var player = Scenes.Obj("player").transform;
         var prefabs = Scenes.Obj("prefabs");
         prefabs.SetActive(false);
+        GameObject Prefab(string name) => Scenes.Obj(name, prefabs.transform);
         Transform parent1 = Scenes.Obj("platforms1").transform, parent2 = Scenes.Obj("platforms2").transform;
-        Scenes.Add<InfiniteEasy>("generator").Set("playerPos", player).Set("start", Scenes.Obj("start", prefabs.transform))
-            .Set("middle", Scenes.Obj("middle", prefabs.transform)).Set("end", Scenes.Obj("end", prefabs.transform))
-            .Set("useObstruction", true).Set("obstruction", Scenes.Obj("obstruction", prefabs.transform))
+        Scenes.Add<InfiniteEasy>("generator").Set("playerPos", player).Set("start", Prefab("start")).Set("middle", Prefab("middle"))
+            .Set("end", Prefab("end")).Set("useObstruction", true).Set("obstruction", Prefab("obstruction"))
             .Set("obstructionPercentage", 100f).Set("parent1", parent1).Set("parent2", parent2);
         const string platform = "start( middle obstruction){1,2} end";
         Frames(1);

@@ -6,18 +6,18 @@ using Xunit;
 public class PlayerTests : SceneTest
 {
     readonly PlayerControl player;
-    readonly Rigidbody2D body;
     readonly Transform pivot, mask;
 
     public PlayerTests()
     {
         Scenes.Level();
         player = Object.FindObjectOfType<PlayerControl>();
-        body = player.GetComponent<Rigidbody2D>();
         pivot = player.transform.Find("arrowPivot");
         mask = pivot.Find("arrowMask");
         Frames(1);
     }
+
+    Rigidbody2D Body => player.GetComponent<Rigidbody2D>();
 
     bool Swinging()
     {
@@ -33,13 +33,6 @@ public class PlayerTests : SceneTest
         return before != mask.localPosition.x;
     }
 
-    void Launch()
-    {
-        Frames(5, true);
-        Frames(20, true);
-        Frames(1);
-    }
-
     [Fact]
     public void AimThenPowerThenLaunchAlongTheArrow()
     {
@@ -49,22 +42,21 @@ public class PlayerTests : SceneTest
         Assert.True(PowerMoving());
         Assert.Equal(angle, pivot.rotation);
         Frames(20, true);
-        float force = mask.localPosition.x;
+        float force = (mask.localPosition.x + 2.5f) * 20f;
         Frames(1);
         Assert.False(pivot.gameObject.activeSelf);
-        Vector3 aim = angle * Vector2.right;
-        Assert.Equal(aim.y / aim.x, body.velocity.y / body.velocity.x, 4);
-        Assert.Equal((force + 2.5f) * 20f, System.Math.Sqrt(body.velocity.x * body.velocity.x + body.velocity.y * body.velocity.y), 3);
+        Assert.Equal(angle * Vector2.right * force, (Vector3)Body.velocity);
     }
 
     [Fact]
     public void MouseUpsWhileMovingDoNothingAndTheArrowReturnsOnceStopped()
     {
-        Launch();
         Frames(5, true);
+        Frames(20, true);
+        Frames(6, true);
         Frames(Engine.FramesPerSecond, true);
         Assert.False(pivot.gameObject.activeSelf);
-        body.velocity = new Vector2(0, 0);
+        Body.velocity = new Vector2(0, 0);
         Frames(1);
         Assert.True(pivot.gameObject.activeSelf);
         Assert.True(Swinging());
@@ -78,12 +70,12 @@ public class PlayerTests : SceneTest
         canvas.Pause();
         Frames(10, true);
         Assert.True(Scenes.PauseScreen.activeSelf);
-        Assert.False(body.simulated);
+        Assert.False(Body.simulated);
         Assert.False(PowerMoving());
         canvas.Resume();
         Frames(Engine.FramesPerSecond / 10);
         Assert.False(Scenes.PauseScreen.activeSelf);
-        Assert.True(body.simulated);
+        Assert.True(Body.simulated);
         Assert.True(PowerMoving());
         Assert.False(Swinging());
     }
@@ -91,11 +83,13 @@ public class PlayerTests : SceneTest
     [Fact]
     public void PauseDuringLaunchRestartsAtTheAim()
     {
-        Launch();
+        Frames(5, true);
+        Frames(20, true);
+        Frames(1);
         var canvas = Scenes.Find<PauseCanvasController>("canvas");
         canvas.Pause();
         Frames(Engine.FramesPerSecond);
-        body.velocity = new Vector2(0, 0);
+        Body.velocity = new Vector2(0, 0);
         canvas.Resume();
         Frames(Engine.FramesPerSecond / 10 + 1);
         Assert.True(pivot.gameObject.activeSelf);
@@ -110,8 +104,7 @@ public class PlayerTests : SceneTest
         Frames(1);
         Assert.False(player.gameObject.activeSelf);
         Assert.True(Scenes.EndScreen.activeSelf);
-        Assert.Equal("SCORE: 37", EndText());
-        Assert.Equal(13, PlayerPrefs.GetInt("playerCoins"));
+        Assert.Equal(("SCORE: 37", 13), (EndText(), PlayerPrefs.GetInt("playerCoins")));
     }
 
     [Fact]
@@ -122,8 +115,7 @@ public class PlayerTests : SceneTest
         Frames(1);
         spikes.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D());
         Assert.False(player.gameObject.activeSelf);
-        Assert.Equal("TRY AGAIN?", EndText());
-        Assert.Equal(0, PlayerPrefs.GetInt("playerCoins"));
+        Assert.Equal(("TRY AGAIN?", 0), (EndText(), PlayerPrefs.GetInt("playerCoins")));
     }
 
     [Fact]

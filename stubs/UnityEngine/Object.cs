@@ -41,7 +41,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new();
         internal bool destroyed, kept;
 
         public GameObject(string name)
@@ -92,7 +92,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         internal Transform parent;
-        internal readonly List<Transform> children = new List<Transform>();
+        internal readonly List<Transform> children = new();
         public Vector3 localPosition;
         public Quaternion rotation = Quaternion.identity;
 
@@ -120,10 +120,9 @@ namespace UnityEngine
     public static class Engine
     {
         public const int FramesPerSecond = 60;
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<GameObject> destroyed = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour target, string method, int frame)> invokes =
-            new List<(MonoBehaviour, string, int)>();
+        internal static readonly List<GameObject> objects = new();
+        internal static readonly List<GameObject> destroyed = new();
+        internal static readonly List<(MonoBehaviour target, string method, int frame)> invokes = new();
         internal static int frame;
         internal static bool mouseUp;
 
