@@ -55,7 +55,7 @@ public static class Scenes
 
     static void Lock(string name, int level, string beat) =>
         Add<Image>(name).gameObject.AddComponent<InfiniteLock>().Set("loadLevel", level).Set("beatLevel", beat)
-            .Set("errorText", "Beat the level before it first!").Set("lockedMap", Art("lockedMap")).Set("unlockedMap", Art("map"));
+            .Set("errorText", "Beat the level before this one first!").Set("lockedMap", Art("lockedMap")).Set("unlockedMap", Art("map"));
 
     public static GameObject PauseScreen, EndScreen;
 

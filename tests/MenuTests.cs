@@ -93,7 +93,7 @@ public class MenuTests : SceneTest
         Frames(1);
         Assert.Equal(("map", "lockedMap"), (Scenes.Find<Image>("level1").sprite.name, Scenes.Find<Image>("level2").sprite.name));
         Scenes.Find<InfiniteLock>("level2").PlayLevel();
-        Assert.Equal("Beat the level before it first!", Scenes.Find<Text>("errorText").text);
+        Assert.Equal("Beat the level before this one first!", Scenes.Find<Text>("errorText").text);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Scenes.Find<InfiniteLock>("level1").PlayLevel();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
