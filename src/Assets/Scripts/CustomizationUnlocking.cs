@@ -9,12 +9,12 @@ public class CustomizationUnlocking : MonoBehaviour
     [SerializeField] private string playerPrefBodyPart;
     [SerializeField] private bool defaultUnlocked;
 
-    private PauseCanvasController p;
+    private PauseCanvasController pauseCanvas;
 
     // Start is called before the first frame update
     void Start()
     {
-        p = FindObjectOfType<PauseCanvasController>();
+        pauseCanvas = FindObjectOfType<PauseCanvasController>();
     }
 
     // Update is called once per frame
@@ -37,7 +37,7 @@ public class CustomizationUnlocking : MonoBehaviour
                 PlayerPrefs.SetInt(playerPrefBodyPart, playerPrefIndex);
             } else {
                 int left = cost - currentCoins;
-                p.ShowError("Not enough coins! You need " + left + " more coins.");
+                pauseCanvas.ShowError("Not enough coins! You need " + left + " more coins.");
             }
         } else {
             PlayerPrefs.SetInt(playerPrefBodyPart, playerPrefIndex);

@@ -9,11 +9,11 @@ public class InfiniteLock : MonoBehaviour
     [SerializeField] private string errorText;
     [SerializeField] private int loadLevel;
 
-    private PauseCanvasController p;
+    private PauseCanvasController pauseCanvas;
     // Start is called before the first frame update
     void Start()
     {
-        p = FindObjectOfType<PauseCanvasController>();
+        pauseCanvas = FindObjectOfType<PauseCanvasController>();
         if (PlayerPrefs.GetInt(beatLevel, 0) == 1  || loadLevel == 1) {
             this.gameObject.GetComponent<Image>().sprite = unlockedMap;
         } else {
@@ -25,7 +25,7 @@ public class InfiniteLock : MonoBehaviour
         if (this.gameObject.GetComponent<Image>().sprite == unlockedMap) {
             SceneManager.LoadScene(loadLevel);
         } else {
-            p.ShowError(errorText);
+            pauseCanvas.ShowError(errorText);
         }
     }
 }

@@ -4,18 +4,18 @@ public class OnLevelFinish : MonoBehaviour
 {
     [SerializeField] private string levelBeat;
     private PlayerControl player;
-    private PauseCanvasController p;
+    private PauseCanvasController pauseCanvas;
     // Start is called before the first frame update
     void Start()
     {
         player = FindObjectOfType<PlayerControl>();
-        p = FindObjectOfType<PauseCanvasController>();
+        pauseCanvas = FindObjectOfType<PauseCanvasController>();
     }
 
     void OnCollisionEnter2D()
     {
         PlayerPrefs.SetInt(levelBeat, 1);
         player.gameObject.SetActive(false);
-        p.OnPlayerDeath("Congrats!");
+        pauseCanvas.OnPlayerDeath("Congrats!");
     }
 }

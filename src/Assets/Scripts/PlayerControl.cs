@@ -16,7 +16,7 @@ public class PlayerControl : MonoBehaviour
     private float force;
     private float xVel;
     private float yVel;
-    private PauseCanvasController p;
+    private PauseCanvasController pauseCanvas;
     private bool ignoreClicks;
     private int savedClick;
     public bool staticPlayer;
@@ -24,7 +24,7 @@ public class PlayerControl : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        p = FindObjectOfType<PauseCanvasController>();
+        pauseCanvas = FindObjectOfType<PauseCanvasController>();
         click=4;
         maskFrame = -1.2f;
     }
@@ -115,7 +115,7 @@ public class PlayerControl : MonoBehaviour
             int currentCurrency = PlayerPrefs.GetInt("playerCoins");
             PlayerPrefs.SetInt("playerCoins", currentCurrency + currencyAccumulated);
         }
-        p.OnPlayerDeath(winningText);
+        pauseCanvas.OnPlayerDeath(winningText);
     }
 
     public void PauseMovement(bool toggle) {
